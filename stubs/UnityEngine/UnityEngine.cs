@@ -28,10 +28,10 @@ namespace UnityEngine
       Time.time += Time.deltaTime;
       (keysDown, pressed) = (pressed, new HashSet<string>());
       var atStart = Behaviours(Objects);
-      var fresh = Behaviours(Objects).Where(b => !b.started).ToList();
+      var fresh = atStart.Where(b => !b.started).ToList();
       foreach (var b in fresh) Call(b, "Awake");
       foreach (var b in fresh) { b.started = true; Call(b, "Start"); }
-      foreach (var b in atStart) if (b.started && b.gameObject.activeSelf) Call(b, "Update");
+      foreach (var b in atStart) if (b.gameObject.activeSelf) Call(b, "Update");
       foreach (var body in Objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Rigidbody2D>()).Where(r => r != null))
       {
         var p = body.transform.position;
