@@ -15,7 +15,6 @@ public class Carica : MonoBehaviour
   void Update()
   {
     _anim = GetComponent<Animator>();
-    delaycc = 1f;
     if (att)
     {
       tempocc = tempocc + Time.deltaTime;

@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour
   public int lv3;
   private float tempoTx2;
   private float tempocc;
-  public float delaycc = 2f;
+  public float delaycc = 1.5f;
   void Awake()
   {
     _random = GameObject.FindGameObjectWithTag("RandomGame").GetComponent<RandomG>();  
@@ -44,7 +44,6 @@ public class GameManager : MonoBehaviour
     if (morte)
     {
       tempocc = tempocc + Time.deltaTime;
-      delaycc = 1.5f;
       if (delaycc < tempocc) 
       {
       SceneManager.LoadScene("Menu");

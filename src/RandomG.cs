@@ -24,7 +24,7 @@ public class RandomG : MonoBehaviour
   {
     if (testo == null)
     {
-      SendMessage("Aggiungi il component testo");
+      Debug.LogWarning("Aggiungi il component testo");
     }
     _GM = GameObject.FindGameObjectWithTag("GM").GetComponent<GameManager>();
   }

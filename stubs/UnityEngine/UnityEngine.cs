@@ -221,6 +221,11 @@ namespace UnityEngine
     internal static float time;
   }
 
+  public static class Debug
+  {
+    public static void LogWarning(object message) => Console.Error.WriteLine(message);
+  }
+
   public static class Input
   {
     public static bool GetKeyDown(string name) => Engine.keysDown.Contains(name);
