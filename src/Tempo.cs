@@ -19,7 +19,6 @@ public class Tempo : MonoBehaviour
         {
         _random.Tempx2 = true;
         Time.timeScale = 10;
-        _random.Tempx2 = true;
         Destroy(gameObject);        
         }            
     }
