@@ -1,4 +1,4 @@
-// One test for each job in ../shared/jobs.md, started as the engine starts it.
+// One test for each thing the game does, started as the engine starts it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -7,11 +7,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
   const float F = 1f / 60;
 
-  public JobTests()
+  public GameTests()
   {
     Engine.Reset();
     Program.Register();
@@ -40,7 +40,7 @@ public class JobTests
       .Select(o => o.name.Replace("(Clone)", "")).ToArray();
 
   [Fact]
-  public void Job01_PlayFromMenu()
+  public void PlayFromMenu()
   {
     Load("Menu");
     var carica = Get<Carica>();
@@ -53,7 +53,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job02_DifficultyRampStopsAfterFiveSteps()
+  public void DifficultyRampStopsAfterFiveSteps()
   {
     Load("scena");
     var gm = Get<GameManager>();
@@ -64,7 +64,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job03_LevelUpAboveEachThreshold()
+  public void LevelUpAboveEachThreshold()
   {
     Load("scena");
     var random = Get<RandomG>();
@@ -77,7 +77,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job04_BestScoreIsStoredAndShown()
+  public void BestScoreIsStoredAndShown()
   {
     PlayerPrefs.SetInt("Record", 10);
     Load("scena");
@@ -93,7 +93,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job05_DeathEndsTheRound()
+  public void DeathEndsTheRound()
   {
     Load("scena");
     var random = Get<RandomG>();
@@ -106,7 +106,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job06_X2EndsAfterFiveScaledSeconds()
+  public void X2EndsAfterFiveScaledSeconds()
   {
     Load("scena");
     var random = Get<RandomG>();
@@ -120,7 +120,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job07_ScoreOverTime()
+  public void ScoreOverTime()
   {
     Load("scena");
     var random = Get<RandomG>();
@@ -132,7 +132,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job08_EnemyWavesFillBothLanesWithAllowedTypes()
+  public void EnemyWavesFillBothLanesWithAllowedTypes()
   {
     Load("scena");
     Frames(2.1f);
@@ -151,7 +151,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job09_PowerUpDrops()
+  public void PowerUpDrops()
   {
     Load("scena");
     Frames(30.5f);
@@ -161,7 +161,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job10_PolaritySwitchByKeyAndButton()
+  public void PolaritySwitchByKeyAndButton()
   {
     Load("scena");
     var player = Get<Player>();
@@ -178,7 +178,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job11_VerticalMotionAndJump()
+  public void VerticalMotionAndJump()
   {
     Load("scena");
     var player = Get<Player>();
@@ -198,7 +198,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job12_PlayerDeathByTouch()
+  public void PlayerDeathByTouch()
   {
     Load("scena");
     var player = Get<Player>();
@@ -214,7 +214,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job13_EnemyMovement()
+  public void EnemyMovement()
   {
     Load("scena");
     var enemy = new GameObject("TEnemy").AddComponent<Rigidbody2D>();
@@ -227,7 +227,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job14_ScrollingBackground()
+  public void ScrollingBackground()
   {
     Load("scena");
     var gm = Get<GameManager>();
@@ -247,7 +247,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job15_GatesOpenOnlyForTheirPolarity()
+  public void GatesOpenOnlyForTheirPolarity()
   {
     foreach (var positivo in new[] { true, false })
     {
@@ -264,7 +264,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job16_PointsFromGatesAndPowerUps()
+  public void PointsFromGatesAndPowerUps()
   {
     Load("scena");
     var random = Get<RandomG>();
@@ -286,7 +286,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job17_X2PickUp()
+  public void X2PickUp()
   {
     Load("scena");
     var tempo = new GameObject("x2").AddComponent<Tempo>();
@@ -301,7 +301,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job18_TokenPickUp()
+  public void TokenPickUp()
   {
     var token = new GameObject("Token").AddComponent<Token>();
     token.SendMessage("OnTriggerEnter2D", Collider("Enemy"));
@@ -315,7 +315,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job19_CleanUp()
+  public void CleanUp()
   {
     var touched = new GameObject("TEnemy").AddComponent<Distruttore>();
     var timed = new GameObject("TEnemy").AddComponent<AutomaticoDistruttore>();
@@ -329,7 +329,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job20_LowerLaneFlip()
+  public void LowerLaneFlip()
   {
     foreach (var (y, eccezzione, scaleY) in new[] { (-2f, false, -1f), (-2f, true, 1f), (2f, false, 1f) })
     {
@@ -342,7 +342,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job21_SoundOnOff()
+  public void SoundOnOff()
   {
     var music = new GameObject("Music").AddComponent<Music>();
     music.clip = music.gameObject.AddComponent<AudioSource>();
@@ -361,7 +361,7 @@ public class JobTests
   }
 
   [Fact]
-  public void Job22_SettingsMenuOpensAndCloses()
+  public void SettingsMenuOpensAndCloses()
   {
     var menuImp = new GameObject("MenuImp");
     menuImp.AddComponent<back>().bho = menuImp;
